@@ -1,0 +1,65 @@
+// Stands in for the engine's scenes: each scene's layout holds just the objects and values that the
+// scripts reference; every scene starts with the kept Main object. Art is a blank placeholder.
+using System.Reflection;
+using UnityEngine;
+
+public static class Layouts
+{
+	public static void Register()
+	{
+		Player.scenes["Title"] = Title;
+	}
+
+	static void MainObject()
+	{
+		var main = New("Main");
+		var mainManager = main.AddComponent<MainManager>();
+		var saveData = main.AddComponent<SaveData>();
+		// A [SerializeField] private field, set as the engine's scene loading does.
+		typeof(SaveData).GetField("mainManager", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(saveData, mainManager);
+		main.AddComponent<SceneManager2>();
+	}
+
+	static void Title()
+	{
+		MainObject();
+		var manager = New("TitleManager");
+		manager.AddComponent<TitleManager>();
+		Button("StartButton", null, null, null, "ModeSelect", "START");
+		var dialog = New("QuitDialog");
+		Label("QuitText", dialog, "Quit the game?");
+		Button("QuitYesButton", dialog, manager, "Positive", null, "YES");
+	}
+
+	static GameObject New(string name, GameObject parent = null, bool active = true)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		go.SetActive(active);
+		return go;
+	}
+
+	static UILabel Label(string name, GameObject parent, string text = "")
+	{
+		var label = New(name, parent).AddComponent<UILabel>();
+		label.text = text;
+		return label;
+	}
+
+	static UISprite Sprite(string name, GameObject parent, string spriteName = "")
+	{
+		var sprite = New(name, parent).AddComponent<UISprite>();
+		sprite.spriteName = spriteName;
+		return sprite;
+	}
+
+	// A TouchMessage that sends method to target, then loads nextScene; a label when text is given.
+	static TouchMessage Button(string name, GameObject parent, GameObject target, string method, string nextScene = null, string text = null)
+	{
+		var button = New(name, parent).AddComponent<TouchMessage>();
+		if (target != null) button.callMethodList.Add(new CallMethod(target, method, string.Empty));
+		button.nextSceneName = nextScene;
+		if (text != null) button.gameObject.AddComponent<UILabel>().text = text;
+		return button;
+	}
+}

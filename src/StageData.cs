@@ -1,0 +1,3 @@
+public static class StageData {
+	public static int stageNumber;
+}

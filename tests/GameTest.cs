@@ -1,0 +1,54 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test is a fresh launch of the game: the scripts' and the engine stand-in's static state
+// goes back to what it was before anything ran.
+public abstract class GameTest : IDisposable
+{
+	static readonly List<(FieldInfo field, object value)> initial = Snapshot();
+	protected readonly string prefsFile = Path.GetTempFileName();
+
+	protected GameTest()
+	{
+		foreach (var (field, value) in initial)
+		{
+			if (value is IList list) list.Clear();
+			if (value is IDictionary dictionary) dictionary.Clear();
+			if (!field.IsInitOnly) field.SetValue(null, value);
+		}
+		Environment.SetEnvironmentVariable("PLAYERPREFS", prefsFile);
+		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
+	}
+
+	public virtual void Dispose()
+	{
+		File.Delete(prefsFile);
+	}
+
+	static List<(FieldInfo, object)> Snapshot()
+	{
+		var list = new List<(FieldInfo, object)>();
+		foreach (var type in typeof(SaveData).Assembly.GetTypes())
+			if (!type.ContainsGenericParameters)
+				foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!field.IsLiteral) list.Add((field, field.GetValue(null)));
+		return list;
+	}
+
+	protected static string Text(string name)
+	{
+		return GameObject.Find(name).GetComponent<UILabel>().text;
+	}
+
+	protected static string SpriteName(string name)
+	{
+		return GameObject.Find(name).GetComponent<UISprite>().spriteName;
+	}
+}
