@@ -10,6 +10,7 @@ public static class Program
 
 	public static void Main(string[] args)
 	{
+		Layouts.Register();
 		Start(args.Length > 0 ? args[0] : "Title");
 		string line;
 		while (!Player.quit && (line = Console.ReadLine()) != null) Run(line);
@@ -18,7 +19,6 @@ public static class Program
 
 	public static void Start(string scene)
 	{
-		Layouts.Register();
 		Player.sceneLoaded = name =>
 		{
 			Console.WriteLine("scene: " + name);

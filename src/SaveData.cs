@@ -152,6 +152,7 @@ public class SaveData : MonoBehaviour
 	private void InitGlobal(){
 		// どのスクリプトからもglobalを呼び出せるように。
 		Global.mono = this;
+		Global.deviceId = instance.data.deviceId = SystemInfo.deviceUniqueIdentifier;
 
 		Global.country = Cross.Android.UserData.CountryCode;
 		Debug.Log("deviceId = "+Global.deviceId);

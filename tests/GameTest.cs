@@ -17,12 +17,18 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
+		Relaunch();
+	}
+
+	protected void Relaunch()
+	{
 		foreach (var (field, value) in initial)
 		{
 			if (value is IList list) list.Clear();
 			if (value is IDictionary dictionary) dictionary.Clear();
 			if (!field.IsInitOnly) field.SetValue(null, value);
 		}
+		Layouts.Register();
 		Environment.SetEnvironmentVariable("PLAYERPREFS", prefsFile);
 		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 	}
@@ -40,6 +46,18 @@ public abstract class GameTest : IDisposable
 				foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (!field.IsLiteral) list.Add((field, field.GetValue(null)));
 		return list;
+	}
+
+	// Starts a scene as the program does, with the kept Main object's flags set as in the inspector.
+	protected static void Start(string scene, Action<MainManager> flags)
+	{
+		var build = Player.scenes[scene];
+		Player.scenes[scene] = () =>
+		{
+			build();
+			flags((MainManager)UnityEngine.Object.FindObjectOfType(typeof(MainManager)));
+		};
+		Program.Start(scene);
 	}
 
 	protected static string Text(string name)
