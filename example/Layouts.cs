@@ -8,6 +8,7 @@ public static class Layouts
 	public static void Register()
 	{
 		Player.scenes["Title"] = Title;
+		Player.scenes["ModeSelect"] = ModeSelect;
 	}
 
 	static void MainObject()
@@ -29,6 +30,34 @@ public static class Layouts
 		var dialog = New("QuitDialog");
 		Label("QuitText", dialog, "Quit the game?");
 		Button("QuitYesButton", dialog, manager, "Positive", null, "YES");
+	}
+
+	static void ModeSelect()
+	{
+		MainObject();
+		var manager = New("ModeSelectManager").AddComponent<ModeSelectManager>();
+		manager.stageButton = Button("StageButton", null, null, null, null, "STAGE");
+		Button("ClassicButton", null, null, null, "Classic", "CLASSIC");
+
+		var bonus = New("LoginBonus", null, false).AddComponent<LoginBonus>();
+		manager.loginBonusWindow = bonus;
+		bonus.Filter = New("Filter", null, false);
+		bonus.loginBonusLogo = Sprite("LoginBonusLogo", bonus.gameObject, "login_bonus_logo");
+		var window = New("Window", bonus.gameObject);
+		bonus.window = window.AddComponent<Window>();
+		New("BonusParticle", window, false).AddComponent<ParticleSystem>();
+		bonus.continueLabel = Label("ContinueLabel", window);
+		bonus.totalLabel = Label("TotalLabel", window);
+		bonus.bonusBase = New("BonusBase", window);
+		Sprite("BonusIcon", bonus.bonusBase).gameObject.AddComponent<BreathMove>();
+		Sprite("BonusFilter", bonus.bonusBase, "login_bonus_filter");
+		Sprite("BonusCheck", bonus.bonusBase, "login_bonus_check");
+		Sprite("BonusFrame", bonus.bonusBase, "login_bonus_frame_1");
+		bonus.offsetPos = new Vector3(100, 0, 0);
+		bonus.bonusTotalY = 1;
+		bonus.items.AddRange(new[] { LoginBonus.Items.Heart, LoginBonus.Items.Continue, LoginBonus.Items.None, LoginBonus.Items.Heart,
+			LoginBonus.Items.Continue, LoginBonus.Items.None, LoginBonus.Items.Heart });
+		Button("BonusCloseButton", window, bonus.gameObject, "close", null, "CLOSE");
 	}
 
 	static GameObject New(string name, GameObject parent = null, bool active = true)

@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -14,6 +16,7 @@ public abstract class GameTest : IDisposable
 {
 	static readonly List<(FieldInfo field, object value)> initial = Snapshot();
 	protected readonly string prefsFile = Path.GetTempFileName();
+	protected GameServer server;
 
 	protected GameTest()
 	{
@@ -31,10 +34,25 @@ public abstract class GameTest : IDisposable
 		Layouts.Register();
 		Environment.SetEnvironmentVariable("PLAYERPREFS", prefsFile);
 		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
+		if (server == null) Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
+	}
+
+	// The game server stand-in on a free port of this machine, with the given data file.
+	protected void StartServer(string data)
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		string dataFile = Path.GetTempFileName();
+		File.WriteAllText(dataFile, data);
+		server = new GameServer(port, dataFile);
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
 	}
 
 	public virtual void Dispose()
 	{
+		if (server != null) server.Stop();
 		File.Delete(prefsFile);
 	}
 
