@@ -58,6 +58,26 @@ public static class Layouts
 		bonus.items.AddRange(new[] { LoginBonus.Items.Heart, LoginBonus.Items.Continue, LoginBonus.Items.None, LoginBonus.Items.Heart,
 			LoginBonus.Items.Continue, LoginBonus.Items.None, LoginBonus.Items.Heart });
 		Button("BonusCloseButton", window, bonus.gameObject, "close", null, "CLOSE");
+
+		var gift = New("GiftWindow").AddComponent<GiftWinodw>();
+		gift.newLabel = Label("NewLabel", Button("GiftButton", null, gift.gameObject, "ClickOpenButton", null, "GIFTS").gameObject, "NEW");
+		gift.giftTabLabel = Button("GiftTab", gift.gameObject, gift.gameObject, "ClickOpenButton", null, string.Empty).GetComponent<UILabel>();
+		gift.recordTabLabel = Button("RecordTab", gift.gameObject, gift.gameObject, "GetHistory", null, string.Empty).GetComponent<UILabel>();
+		var panel = New("GiftPanel", gift.gameObject);
+		gift.draggablePanel = panel.AddComponent<UIPanel>();
+		gift.draggablePanel.clipRange = new Vector4(0, -250, 600, 530);
+		panel.AddComponent<SpringPanel>();
+		gift.dragCollider = New("GiftDragCollider", gift.gameObject).AddComponent<UIDragPanelContents>();
+		var index = New("GiftIndex", panel).AddComponent<GiftIndex>();
+		index.textLabel = Label("GiftText", index.gameObject);
+		index.insertTimeLabel = Label("GiftInsertTime", index.gameObject);
+		index.getTimeLabel = Label("GiftGetTime", index.gameObject);
+		index.getCountLabel = Label("GiftCount", index.gameObject);
+		index.icon = Sprite("GiftIcon", index.gameObject);
+		index.background = Sprite("GiftBackground", index.gameObject, "gift_frame");
+		index.getButton = Button("GetButton", index.gameObject, index.gameObject, "OnClick");
+		Label("GetButtonLabel", index.getButton.gameObject);
+		gift.indexOriginal = index;
 	}
 
 	static GameObject New(string name, GameObject parent = null, bool active = true)

@@ -43,13 +43,15 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			var all = objects.SelectMany(go => go.components).ToList();
-			foreach (var c in all)
-				if (Live(c) && !c.started)
-				{
-					c.started = true;
-					Call(c, "Start");
-				}
+			// What a Start creates starts in the same frame.
+			List<Component> all;
+			while ((all = objects.SelectMany(go => go.components).ToList()).Any(c => Live(c) && !c.started))
+				foreach (var c in all)
+					if (Live(c) && !c.started)
+					{
+						c.started = true;
+						Call(c, "Start");
+					}
 			foreach (var c in all)
 				if (Live(c) && c.started) Call(c, "Update");
 			foreach (var c in all)
