@@ -1,6 +1,7 @@
 // Stands in for the engine's scenes: each scene's layout holds just the objects and values that the
 // scripts reference; every scene starts with the kept Main object. Art is a blank placeholder.
 using System.Reflection;
+using Cross.Android;
 using UnityEngine;
 
 public static class Layouts
@@ -9,6 +10,7 @@ public static class Layouts
 	{
 		Player.scenes["Title"] = Title;
 		Player.scenes["ModeSelect"] = ModeSelect;
+		Player.scenes["StageSelect000"] = StageSelect;
 	}
 
 	static void MainObject()
@@ -78,6 +80,107 @@ public static class Layouts
 		index.getButton = Button("GetButton", index.gameObject, index.gameObject, "OnClick");
 		Label("GetButtonLabel", index.getButton.gameObject);
 		gift.indexOriginal = index;
+	}
+
+	static void StageSelect()
+	{
+		MainObject();
+		var go = New("StageSelectManager");
+		var manager = go.AddComponent<StageSelectManager>();
+		manager.background = Sprite("Background", null);
+		manager.backButton = Sprite("BackButton", null, "back_button");
+		manager.backButton.gameObject.AddComponent<TouchMessage>().nextSceneName = "ModeSelect";
+		manager.dragCamera = New("DragCamera").AddComponent<UIDraggableCamera>();
+		manager.cameraDragCollider = New("CameraDragCollider").AddComponent<UIDragCamera>();
+		manager.restLifeText = Label("RestLife", null);
+		manager.timerLabel = Label("LifeTimer", null);
+		var icons = New("StageIcons");
+		for (int i = 0; i < 10; i++)
+		{
+			var icon = New("StageIcon", icons).AddComponent<StageIcon>();
+			icon.transform.localPosition = new Vector3(-270 + 60 * i, 0, 0);
+			icon.lockIcon = Sprite("Lock", icon.gameObject, "stage_lock").gameObject;
+			icon.sprite = Sprite("Sprite", icon.gameObject, "stage_icon");
+			manager.stageIcons.Add(icon);
+		}
+		manager.copyOffsetY = 100;
+		manager.nextWorldButton = WorldButton("NextWorldButton", go, "SetNextWorld", "next_world");
+		manager.prevWorldButton = WorldButton("PrevWorldButton", go, "SetPrevWorld", "prev_world");
+		manager.difficultWorldButton = WorldButton("DifficultWorldButton", go, "SetDifficultWorld", string.Empty);
+
+		var ready = New("ReadyWindow", null, false);
+		manager.readyWindow = ready.AddComponent<MessageWindow>();
+		Button("PlayButton", ready, go, "Play", null, "PLAY");
+		manager.heart = Sprite("Heart", ready, "heart").gameObject.AddComponent<Heart>();
+		manager.treasureWindow = New("TreasureWindow", ready);
+		manager.treasureSprite = Sprite("Treasure", manager.treasureWindow);
+		manager.treasureItem = Sprite("TreasureItem", manager.treasureWindow, "sword");
+		manager.treasureNum = Label("TreasureNum", manager.treasureWindow, "x1");
+		Button("ReadyCloseButton", ready, ready, "Init", null, "CLOSE");
+
+		var unlock = New("UnlockWindow", null, false);
+		manager.unlockWindow = unlock.AddComponent<MessageWindow>();
+		Sprite("UnlockItemSprite", unlock);
+		Label("UnlockItemName", unlock);
+		Label("UnlockPowerText", unlock);
+		Button("UnlockCloseButton", unlock, unlock, "Init", null, "OK");
+		manager.stageParticle = New("StageParticle").AddComponent<ParticleSystem>();
+		manager.animeFilter = New("AnimeFilter", null, false);
+
+		Button("ShopButton", null, go, "OpenShopWindow", null, "SHOP");
+		var shop = New("ShopWindow", null, false);
+		manager.shopWindow = shop.AddComponent<MessageWindow>();
+		manager.shopLifeText.Add(Label("ShopLife", shop));
+		manager.shopContinueText.Add(Label("ShopContinue", shop));
+		manager.shopHammerText.Add(Label("ShopHammer", shop));
+		manager.shopRainbowText.Add(Label("ShopRainbow", shop));
+		manager.shopLifeLimitPlusText.Add(Label("ShopLifeLimitPlus", shop));
+		Button("ShopCloseButton", shop, shop, "Init", null, "CLOSE");
+
+		var buyWindow = BuyWindow();
+		manager.lifePointBuyButton = BuyButton("LifeBuyButton", null, buyWindow, "life_5", "BuySuccessLifePoint", "life",
+			"5 lives", "ライフ5個", "Play 5 more times now.", "すぐに5回遊べます。");
+	}
+
+	// A next, previous or difficult world button: it sends its handler, then reloads the stage select.
+	static GameObject WorldButton(string name, GameObject manager, string method, string spriteName)
+	{
+		var button = Button(name, null, manager, method, "StageSelect000").gameObject;
+		button.AddComponent<UISprite>().spriteName = spriteName;
+		button.AddComponent<BoxCollider>();
+		return button;
+	}
+
+	// The buy window: its Buy button is the BuyWindow's own object, with the billing controller.
+	static BuyWindow BuyWindow()
+	{
+		var window = New("BuyWindow", null, false);
+		var buy = New("Buy", window).AddComponent<BuyWindow>();
+		buy.gameObject.AddComponent<UILabel>().text = "BUY";
+		buy.billingControllerCustom = buy.gameObject.AddComponent<BillingControllerCustom>();
+		buy.window = window.AddComponent<MessageWindow>();
+		buy.title = Label("BuyTitle", window);
+		buy.text = Label("BuyText", window);
+		buy.text2 = Label("BuyText2", window);
+		buy.itemSprite = Sprite("BuyItemSprite", window);
+		Button("BuyCloseButton", window, buy.gameObject, "Close", null, "CLOSE");
+		return buy;
+	}
+
+	static BuyButton BuyButton(string name, GameObject parent, BuyWindow buyWindow, string productId, string successMethod, string spriteName,
+		string titleEn, string titleJp, string textEn, string textJp)
+	{
+		var button = New(name, parent).AddComponent<BuyButton>();
+		button.buyWindow = buyWindow;
+		button.billingProductId.productId = productId;
+		button.buySuccessMethodName = successMethod;
+		button.itemSpriteName = spriteName;
+		button.titleEn = titleEn;
+		button.titleJp = titleJp;
+		button.textEn = textEn;
+		button.textJp = textJp;
+		button.gameObject.AddComponent<UILabel>().text = titleEn;
+		return button;
 	}
 
 	static GameObject New(string name, GameObject parent = null, bool active = true)

@@ -77,8 +77,9 @@ public static class Program
 		{
 			var label = go.GetComponent<UILabel>();
 			var sprite = go.GetComponent<UISprite>();
-			if (label != null) Console.WriteLine(go.name + ": \"" + label.text + "\"");
-			else if (sprite != null) Console.WriteLine(go.name + ": [" + sprite.spriteName + "]");
+			string name = go.transform.parent != null ? go.transform.parent.name + "/" + go.name : go.name;
+			if (label != null) Console.WriteLine(name + ": \"" + label.text + "\"");
+			else if (sprite != null) Console.WriteLine(name + ": [" + sprite.spriteName + "]");
 		}
 	}
 }

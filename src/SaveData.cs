@@ -81,6 +81,17 @@ public class SaveData : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
+		// Lives come back one by one every addChanceTime seconds; at full the timer rests at 0.
+		if(data.chancePoint < data.chanceMax){
+			if(data.addChanceTimer <= 0){
+				data.addChanceTimer = addChanceTime;
+			}else if((data.addChanceTimer -= Time.deltaTime) <= 0){
+				data.chancePoint++;
+				data.addChanceTimer = 0;
+			}
+		}else{
+			data.addChanceTimer = 0;
+		}
 	}
 	
 	private void OnApplicationPause(bool pause){

@@ -66,6 +66,18 @@ public abstract class GameTest : IDisposable
 		return list;
 	}
 
+	// Save data written before the launch: fields of SaveData.Data and of StageStarsData, as JSON.
+	protected void Saved(string data, string stars = "")
+	{
+		File.WriteAllText(prefsFile, "SaveData_DragonJewels={\"deviceId\":\"" + SystemInfo.deviceUniqueIdentifier + "\"," + data + "}\n"
+			+ "StageStarsData={" + stars + "}\n");
+	}
+
+	protected static string Stars(int count)
+	{
+		return "[" + string.Join(",", System.Linq.Enumerable.Repeat(3, count)) + "]";
+	}
+
 	// Starts a scene as the program does, with the kept Main object's flags set as in the inspector.
 	protected static void Start(string scene, Action<MainManager> flags)
 	{

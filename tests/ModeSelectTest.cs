@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -37,7 +36,7 @@ public class ModeSelectTest : GameTest
 	public void ALoginTheDayAfterGoesOnCountingAndALaterOneStartsAgain(int daysAgo, string lang, string today, string continueText, string totalText)
 	{
 		StartServer(LastLogin(daysAgo));
-		File.WriteAllText(prefsFile, "SaveData_DragonJewels={\"deviceId\":\"" + SystemInfo.deviceUniqueIdentifier + "\",\"continueLoginTotal\":3,\"totalLoginDay\":3}\n");
+		Saved("\"continueLoginTotal\":3,\"totalLoginDay\":3");
 		Environment.SetEnvironmentVariable("LANG", lang);
 		Program.Start("ModeSelect");
 		Program.Run("wait 1.5");
