@@ -140,6 +140,16 @@ public static class Layouts
 		var buyWindow = BuyWindow();
 		manager.lifePointBuyButton = BuyButton("LifeBuyButton", null, buyWindow, "life_5", "BuySuccessLifePoint", "life",
 			"5 lives", "ライフ5個", "Play 5 more times now.", "すぐに5回遊べます。");
+		BuyButton("ShopLifeButton", shop, buyWindow, "life_5", "BuySuccessLifePoint", "life",
+			"5 lives", "ライフ5個", "Play 5 more times now.", "すぐに5回遊べます。");
+		BuyButton("ShopContinueButton", shop, buyWindow, "continue_ticket", "BuySccessContinueTicket", "continue",
+			"Continue ticket", "コンティニューチケット", "Go on after a lost stage.", "負けたステージを続けられます。");
+		BuyButton("ShopHammerButton", shop, buyWindow, "hammer_3", "BuySuccessHammer", "sword",
+			"3 hammers", "ハンマー3個", "Break the block you choose.", "好きなブロックを壊せます。");
+		BuyButton("ShopRainbowButton", shop, buyWindow, "rainbow_3", "BuySuccessRainbow", "block_19_1",
+			"3 rainbows", "レインボー3個", "Clear every block of one colour.", "1色のブロックを全部消せます。");
+		BuyButton("ShopLifeLimitButton", shop, buyWindow, "life_limit_3", "BuySuccessAddLifeLimit", "add_life",
+			"Life limit +3", "ライフ上限+3", "Hold 3 more lives.", "ライフを3個多く持てます。");
 	}
 
 	// A next, previous or difficult world button: it sends its handler, then reloads the stage select.
