@@ -11,6 +11,7 @@ public static class Layouts
 		Player.scenes["Title"] = Title;
 		Player.scenes["ModeSelect"] = ModeSelect;
 		Player.scenes["StageSelect000"] = StageSelect;
+		Player.scenes["Classic"] = Classic;
 	}
 
 	static void MainObject()
@@ -150,6 +151,28 @@ public static class Layouts
 			"3 rainbows", "レインボー3個", "Clear every block of one colour.", "1色のブロックを全部消せます。");
 		BuyButton("ShopLifeLimitButton", shop, buyWindow, "life_limit_3", "BuySuccessAddLifeLimit", "add_life",
 			"Life limit +3", "ライフ上限+3", "Hold 3 more lives.", "ライフを3個多く持てます。");
+	}
+
+	static void Classic()
+	{
+		MainObject();
+		var gauge = New("TimeGauge").AddComponent<TimeGauge>();
+		gauge.timeGaugePrefab = Sprite("Gauge", gauge.gameObject, "time_gauge").gameObject;
+		gauge.addTimeLabel = Label("AddTime", gauge.gameObject);
+		gauge.restTimeLabel = Label("RestTime", gauge.gameObject);
+		gauge.speed = 20;
+		var manager = New("ClassicModeManager").AddComponent<ClassicModeManager>();
+		manager.timeGauge = gauge;
+		manager.blockManager = New("Board").AddComponent<BlockManager>();
+		manager.score = New("Score").AddComponent<Score>();
+		manager.resultWindow = New("ResultWindow", null, false).AddComponent<MessageWindow>();
+		Button("ResultButton", manager.resultWindow.gameObject, null, null, "ModeSelect", "OK");
+		manager.levelLabel = Label("Level", null, "1");
+		manager.ClearLogo = Sprite("ClearLogo", null, "clear_logo").gameObject;
+		manager.ClearLogo.transform.localPosition = new Vector3(0, 800, 0);
+		manager.levelUpScore = new[] { 1000, 2000, 3000 };
+		manager.levelUpAddTimerSpeed = 5;
+		manager.maxTimerSpeed = 30;
 	}
 
 	// A next, previous or difficult world button: it sends its handler, then reloads the stage select.
