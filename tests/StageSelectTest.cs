@@ -34,6 +34,7 @@ public class StageSelectTest : GameTest
 		Program.Start("StageSelect000");
 		Assert.NotNull(GameObject.Find("101"));
 		Assert.Null(GameObject.Find("100"));
+		Assert.NotNull(GameObject.Find("PrevWorldButton"));
 		Assert.Null(GameObject.Find("NextWorldButton"));
 		Assert.Equal("stage_icon_2", SpriteName("DifficultWorldButton"));
 
