@@ -41,6 +41,12 @@ public static class Program
 				Console.WriteLine("no active object named " + words[1]);
 				return;
 			}
+			var collider = target.GetComponent<BoxCollider>();
+			if (collider != null && !collider.enabled)
+			{
+				Console.WriteLine(words[1] + " takes no taps now");
+				return;
+			}
 			target.SendMessage("OnClick");
 			Tap();
 		}
