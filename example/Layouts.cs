@@ -71,6 +71,7 @@ public static class Layouts
 		gift.draggablePanel.clipRange = new Vector4(0, -250, 600, 530);
 		panel.AddComponent<SpringPanel>();
 		gift.dragCollider = New("GiftDragCollider", gift.gameObject).AddComponent<UIDragPanelContents>();
+		gift.dragCollider.transform.localScale = new Vector3(600, 530, 1);
 		var index = New("GiftIndex", panel).AddComponent<GiftIndex>();
 		index.textLabel = Label("GiftText", index.gameObject);
 		index.insertTimeLabel = Label("GiftInsertTime", index.gameObject);

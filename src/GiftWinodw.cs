@@ -63,9 +63,10 @@ public class GiftWinodw : MonoBehaviour {
 		draggablePanel.clipRange = draggablePanelDefaultClipRange;
 
 
-		jsonOperation = JsonManager.Create(
+		JsonOperation operation = null;
+		operation = jsonOperation = JsonManager.Create(
 			@"http://203.0.113.10:8080/animalmatchweb/rest/user/requestPresentList",
-			delegate(){ GetListSuccess(); },
+			delegate(){ if(operation == jsonOperation) GetListSuccess(); },
 			"device_id",Global.deviceId
 		);
 
@@ -107,9 +108,10 @@ public class GiftWinodw : MonoBehaviour {
 		draggablePanel.transform.localPosition = draggablePanelDefaultPosition;
 		draggablePanel.clipRange = draggablePanelDefaultClipRange;
 
-		jsonOperation = JsonManager.Create(
+		JsonOperation operation = null;
+		operation = jsonOperation = JsonManager.Create(
 			@"http://203.0.113.10:8080/animalmatchweb/rest/user/requestPresentHistory",
-			delegate(){ GetHistorySuccess(); },
+			delegate(){ if(operation == jsonOperation) GetHistorySuccess(); },
 			"device_id",Global.deviceId
 		);
 		
@@ -209,7 +211,7 @@ public class GiftWinodw : MonoBehaviour {
 			= new Vector3(
 				dragCollider.transform.localScale.x, 
 				indexHeight * indexList.Count, 
-				dragCollider.transform.localScale.x
+				dragCollider.transform.localScale.z
 				);
 	}
 

@@ -23,6 +23,7 @@ public class GiftTest : GameTest
 		Assert.True(GameObject.Find("NewLabel") != null);
 		Assert.Equal("sword", Row("gift 1").GetComponent<GiftIndex>().icon.spriteName);
 		Assert.Equal("Get", Text("GetButtonLabel"));
+		Assert.Equal(1, GameObject.Find("GiftDragCollider").transform.localScale.z);
 
 		Program.Run("click GetButton");
 		Program.Run("click GetButton");
@@ -39,6 +40,19 @@ public class GiftTest : GameTest
 		Program.Run("click GiftButton");
 		Assert.Null(GameObject.Find("GiftText"));
 		Assert.Null(GameObject.Find("NewLabel"));
+	}
+
+	[Fact]
+	public void OpeningTheWindowWhileTheFirstListIsPendingListsEachPresentOnce()
+	{
+		StartServer(Presents((1, BuyButton.Category.Hammer, 2)));
+		int lists = 0;
+		server.beforeAnswer = path =>
+		{
+			if (path.EndsWith("requestPresentList") && lists++ == 0) GameObject.Find("GiftButton").SendMessage("OnClick");
+		};
+		Program.Start("ModeSelect");
+		Assert.Single(Player.Active(), go => go.name == "GiftText");
 	}
 
 	[Theory]

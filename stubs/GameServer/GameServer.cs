@@ -17,6 +17,7 @@ public class GameServer
 	readonly Dictionary<string, DateTime> lastLogin = new Dictionary<string, DateTime>();
 	readonly Dictionary<string, Dictionary<int, string>> received = new Dictionary<string, Dictionary<int, string>>();
 	public readonly List<(string path, Dictionary<string, string> form)> requests = new List<(string, Dictionary<string, string>)>();
+	public Action<string> beforeAnswer; // a test's own step while a request waits for its answer
 
 	public GameServer(int port, string dataFile)
 	{
@@ -26,7 +27,7 @@ public class GameServer
 			lastLogin[pair.Key] = DateTime.Parse((string)pair.Value);
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
-		new Thread(Serve) { IsBackground = true }.Start();
+		for (int i = 0; i < 4; i++) new Thread(Serve) { IsBackground = true }.Start();
 	}
 
 	public void Stop()
@@ -52,6 +53,7 @@ public class GameServer
 				.ToDictionary(pair => WebUtility.UrlDecode(pair[0]), pair => pair.Length > 1 ? WebUtility.UrlDecode(pair[1]) : string.Empty);
 			string path = context.Request.Url.AbsolutePath;
 			string answer;
+			if (beforeAnswer != null) beforeAnswer(path);
 			lock (requests)
 			{
 				requests.Add((path, form));
