@@ -24,7 +24,7 @@ public class GiftIndex : MonoBehaviour {
 	void Start () {
 		UILabel getButtonLabel = null;
 		if(getButton!=null){
-			getButtonLabel = (UILabel) getButton.GetComponentInChildren<UILabel>();
+			getButtonLabel = getButton.GetComponentInChildren<UILabel>();
 		}
 		if(getButtonLabel!=null){
 			getButtonLabel.text = Global.country=="JP"?"受け取る":"Get";

@@ -106,8 +106,7 @@ public class StageSelectManager : MonoBehaviour {
 	private void UpdateLife(){
 		restLifeText.text = "" + SaveData.instance.data.chancePoint + "/" + SaveData.instance.data.chanceMax;
 		
-		string str = "" + System.TimeSpan.FromSeconds((int)SaveData.instance.data.addChanceTimer);
-		timerLabel.text = str;
+		timerLabel.text = "" + System.TimeSpan.FromSeconds((int)SaveData.instance.data.addChanceTimer);
 		
 	}
 	public void OpenLifePointBuyWindow(){
