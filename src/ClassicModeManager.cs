@@ -145,7 +145,7 @@ public class ClassicModeManager : GameManager {
 		hash0.Add("time",1);
 		hash0.Add("y",0);
 		hash0.Add("islocal",true);
-		iTween.MoveTo(ClearLogo.gameObject, hash0);
+		iTween.MoveTo(ClearLogo, hash0);
 
 	}
 
@@ -187,7 +187,7 @@ public class ClassicModeManager : GameManager {
 		hash0.Add("time",1.5f);
 		hash0.Add("y",800);
 		hash0.Add("islocal",true);
-		iTween.MoveTo(ClearLogo.gameObject, hash0);
+		iTween.MoveTo(ClearLogo, hash0);
 	}
 
 	// レベルアップからの処理

@@ -71,7 +71,7 @@ public class LoginBonus : MonoBehaviour {
 	public void InitOpenAnimation(){
 		if(gameObject.activeSelf){
 			gameObject.SetActive(false);
-			Filter.gameObject.SetActive(false);
+			Filter.SetActive(false);
 		}
 		loginBonusLogo.alpha = 0;
 		loginBonusLogoFade = false;
@@ -113,7 +113,7 @@ public class LoginBonus : MonoBehaviour {
 		if(loginBonusLogoFade == true) return;
 		loginBonusLogoFade = true;
 		if(!gameObject.activeSelf) gameObject.SetActive(true);
-		if(!Filter.gameObject.activeSelf) Filter.gameObject.SetActive(true);
+		if(!Filter.activeSelf) Filter.SetActive(true);
 	}
 	
 	private void ResultFadeFinish(){
@@ -150,7 +150,7 @@ public class LoginBonus : MonoBehaviour {
 			totalLabel.text = totalText1En + SaveData.instance.data.totalLoginDay.ToString() + totalText2En;
 		}
 		
-		particle = transform.FindChild("Window").gameObject.transform.FindChild("BonusParticle").gameObject;
+		particle = transform.FindChild("Window").FindChild("BonusParticle").gameObject;
 		for(int m = 0; m < bonusTotalY; m++){
 			for(int l = 0 ; l < _horizontalTotal ; l++){
 				bonusList.Add(
@@ -173,7 +173,7 @@ public class LoginBonus : MonoBehaviour {
 					_check = bonusList[_bonusNo].transform.FindChild("BonusCheck").gameObject;
 					if(_bonusFilter.activeSelf == true) _bonusFilter.SetActive(false);
 					if(_check.activeSelf == true) _check.SetActive(false);
-					Destroy(_iconGameObject.gameObject.GetComponent<BreathMove>());
+					Destroy(_iconGameObject.GetComponent<BreathMove>());
 				}
 				else if(_bonusNo == (ContinuDay - 1) % items.Count){
 					_bonusFilter = bonusList[_bonusNo].transform.FindChild("BonusFilter").gameObject;
@@ -189,7 +189,7 @@ public class LoginBonus : MonoBehaviour {
 					if(items[_bonusNo] != Items.None) particleFlag = true;
 				}
 				else{
-					Destroy(_iconGameObject.gameObject.GetComponent<BreathMove>());
+					Destroy(_iconGameObject.GetComponent<BreathMove>());
 				}
 				
 				if(_bonusNo < items.Count){
@@ -208,7 +208,7 @@ public class LoginBonus : MonoBehaviour {
 	
 	private void close(){
 		if(gameObject.activeSelf) gameObject.SetActive(false);
-		if(Filter.gameObject.activeSelf) Filter.gameObject.SetActive(false);
+		if(Filter.activeSelf) Filter.SetActive(false);
 	}
 	
 	private void presentBonus(Items item){
