@@ -77,7 +77,7 @@ public class LoginBonus : MonoBehaviour {
 		loginBonusLogoFade = false;
 		// jsonパース
 		window.Init();
-		loginBonusOperation = JsonManager.Create("http://203.0.113.10:8080/animalmatchweb/rest/user/checkUtil", LoginBonusFlagSuccess, LoginBonusFlaggFailure,
+		loginBonusOperation = JsonManager.Create("http://203.0.113.10:8080/animalmatchweb/rest/user/checkUtil", LoginBonusFlagSuccess, LoginBonusFlagFailure,
 			"device_id",Global.deviceId,
 			"country_code",Global.country.ToLower()
 		);
@@ -105,7 +105,7 @@ public class LoginBonus : MonoBehaviour {
 		}
 	}
 	
-	private void LoginBonusFlaggFailure(){
+	private void LoginBonusFlagFailure(){
 	}
 
 	// ご褒美ウィンドウ

@@ -344,9 +344,9 @@ public class StageSelectManager : MonoBehaviour {
 	static public void SetNextStageMotion(){
 		autoNextStageOpen = true;
 	}
-	public void OpenUnlockWindow(string unlockItemSpriteName,string unlockItemItemName,string unlockPowerText){
+	public void OpenUnlockWindow(string unlockItemSpriteName,string unlockItemName,string unlockPowerText){
 		unlockWindow.transform.FindChild("UnlockItemSprite").GetComponent<UISprite>().spriteName = unlockItemSpriteName;		
-		unlockWindow.transform.FindChild("UnlockItemName").GetComponent<UILabel>().text = unlockItemItemName;
+		unlockWindow.transform.FindChild("UnlockItemName").GetComponent<UILabel>().text = unlockItemName;
 		unlockWindow.transform.FindChild("UnlockPowerText").GetComponent<UILabel>().text = unlockPowerText;
 		unlockWindow.Open();
 	}
